@@ -160,7 +160,7 @@ public class BusSelectionHandler : MonoBehaviour
 	}
 	public void buyButtonClicked()
 	{
-			int userCashBefore = PlayerPrefs.GetInt("UserCash");
+			int userCashBefore = PlayerPrefs.GetInt("UserCash",500);
 			if(userCashBefore>=busPrices[counter-2])
 			{
 				buyDialogue.SetActive(true);
@@ -201,7 +201,7 @@ public class BusSelectionHandler : MonoBehaviour
 		rightButton.SetActive(true);
 		PlayerPrefs.SetInt("Bus"+counter+"Status",1);
 		print("BUs"+counter+"unlocked");
-		int userCash = PlayerPrefs.GetInt("UserCash");
+		int userCash = PlayerPrefs.GetInt("UserCash",500);
 		userCash=userCash-busPrices[counter-2];
 		PlayerPrefs.SetInt("UserCash",userCash);
 	}
@@ -233,7 +233,7 @@ public class BusSelectionHandler : MonoBehaviour
 		if(Advertisement.IsReady())
 		{
 			Advertisement.Show();
-			int userCash =PlayerPrefs.GetInt("UserCash");
+			int userCash =PlayerPrefs.GetInt("UserCash",500);
 			userCash=userCash+2000;
 			PlayerPrefs.SetInt("UserCash",userCash);
 			userCashText.text =userCash+" ";

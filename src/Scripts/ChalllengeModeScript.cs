@@ -17,7 +17,7 @@ public class ChalllengeModeScript : MonoBehaviour {
 	{
 		number = number-500;
 		cashText.text = number +"";
-		int earn = PlayerPrefs.GetInt("UserCash");
+		int earn = PlayerPrefs.GetInt("UserCash",500);
 			earn = earn+200;
 		PlayerPrefs.SetInt("UserCash",earn);
 		coin.SetActive(true);
