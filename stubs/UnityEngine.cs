@@ -14,7 +14,7 @@ namespace UnityEngine
 		public string name;
 		public static T FindObjectOfType<T>() where T : Object
 		{
-			return Engine.objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+			return Engine.ActiveComponents().OfType<T>().FirstOrDefault();
 		}
 	}
 
@@ -66,7 +66,7 @@ namespace UnityEngine
 		public void SetActive(bool value) { activeSelf = value; }
 		public T AddComponent<T>() where T : Component, new()
 		{
-			T component = new T { gameObject = this, name = name };
+			T component = new T { gameObject = this };
 			components.Add(component);
 			return component;
 		}
@@ -157,9 +157,13 @@ namespace UnityEngine
 		internal static string pending;
 		internal static readonly List<(MonoBehaviour target, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
 
+		internal static IEnumerable<Component> ActiveComponents()
+		{
+			return objects.Where(o => o.activeSelf).SelectMany(o => o.components);
+		}
 		static List<MonoBehaviour> Behaviours()
 		{
-			return objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+			return ActiveComponents().OfType<MonoBehaviour>().ToList();
 		}
 		// Runs one frame with the key pressed in it; a level loaded meanwhile replaces the scene at its end.
 		// Returns whether behaviours wait for their Start, as after a load or an object activated late in the frame.
