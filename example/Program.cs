@@ -53,8 +53,7 @@ public static class Host
 	static void Click(string arg)
 	{
 		string[] words = arg.Split(' ', 2);
-		var buttons = (from o in Engine.objects.ToList() where o.activeSelf
-			from c in o.components
+		var buttons = (from c in Engine.ActiveComponents()
 			let m = c.GetType().GetMethod(words[0], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
 			where m != null select (c, m)).ToList();
 		if (buttons.Count == 0) Console.WriteLine("no button here calls " + words[0]);

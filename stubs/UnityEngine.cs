@@ -157,7 +157,7 @@ namespace UnityEngine
 		internal static string pending;
 		internal static readonly List<(MonoBehaviour target, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
 
-		internal static IEnumerable<Component> ActiveComponents()
+		public static IEnumerable<Component> ActiveComponents()
 		{
 			return objects.Where(o => o.activeSelf).SelectMany(o => o.components);
 		}
