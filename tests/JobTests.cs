@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -45,7 +46,7 @@ public class JobTests
 		PlayerPrefs.SetInt("totalLevels", 7);
 		Play("load MainMenu");
 		Assert.True(Shown("RateusDialogue"));
-		Assert.Equal(("mph", "low", "off", false), (Sprite("metric"), Sprite("Quality"), Sprite("SOund"), Music()));
+		Assert.Equal(("mph", "low", "off", false, 1), (Sprite("metric"), Sprite("Quality"), Sprite("SOund"), Music(), QualitySettings.GetQualityLevel()));
 		Assert.False(Shown("LockButton"));
 		Assert.True(Shown("Instructionbox"));
 		Play("load MainMenu", "load MainMenu");
@@ -62,10 +63,13 @@ public class JobTests
 		Assert.Equal(("medium", 2), (Sprite("Quality"), Pref("Quality")));
 		Assert.Equal(("off", 2, false), (Sprite("SOund"), Pref("Music"), Music()));
 		Play("click rightButtonQualityOPtion", "click leftButtonSoundOPtion", "click crossButtonClicked");
-		Assert.Equal(("high", 1, 3), (Sprite("Quality"), Pref("Quality"), QualitySettings.GetQualityLevel()));
+		Assert.Equal(("low", 3, 1), (Sprite("Quality"), Pref("Quality"), QualitySettings.GetQualityLevel()));
 		Assert.Equal(("on", 1, true), (Sprite("SOund"), Pref("Music"), Music()));
 		Assert.False(Shown("SettingMenu"));
 		Assert.Contains("interstitial shows", output.ToString());
+		Play("load MainMenu", "click rightButtonSteerOPtion", "click rightButtonMetricsOPtion", "click leftButtonQualityOPtion", "click leftButtonQualityOPtion");
+		Assert.Equal(("buttonoption", 1, "kph", 1), (Sprite("Steer"), Pref("Controllers"), Sprite("metric"), Pref("Metrics")));
+		Assert.Equal(("high", 1, 3), (Sprite("Quality"), Pref("Quality"), QualitySettings.GetQualityLevel()));
 	}
 
 	[Fact]
@@ -140,7 +144,7 @@ public class JobTests
 		Play("click NoButtonClickedBuyDialog");
 		Assert.Equal((false, true, -1), (Shown("buyDialogue"), Shown("buyButton"), Pref("Bus2Status")));
 		Play("click buyButtonClicked", "click YesButtonClickedBuyDialog");
-		Assert.Equal((500, 1), (Pref("UserCash"), Pref("Bus2Status")));
+		Assert.Equal((500, 1, "500 ", "Owned", true), (Pref("UserCash"), Pref("Bus2Status"), Text("userCashText"), Text("busPrice"), Shown("selectbutton")));
 	}
 
 	[Fact]
@@ -174,7 +178,11 @@ public class JobTests
 	[Fact]
 	public void WatchingTheVideoAdds2000Cash()
 	{
+		Advertisement.showResult = ShowResult.Skipped;
 		Play("click playButtonClicked", "click ShowAd");
+		Assert.Equal(("500 ", -1), (Text("userCashText"), Pref("UserCash")));
+		Advertisement.showResult = ShowResult.Finished;
+		Play("click ShowAd");
 		Assert.Contains("Advertisement.Show", output.ToString());
 		Assert.Equal(("2500 ", 2500), (Text("userCashText"), Pref("UserCash")));
 	}

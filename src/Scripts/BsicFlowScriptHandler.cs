@@ -30,10 +30,10 @@ public class BsicFlowScriptHandler : MonoBehaviour {
 		settingMenu.SetActive(false);
 	}
 	void Start () {
-		SteerCounter = 1;
-		MetricsCounter = 1;
-		QualityCounter = 1;
-		SoundCounter = 1;
+		SteerCounter = PlayerPrefs.GetInt("Controllers",1);
+		MetricsCounter = PlayerPrefs.GetInt("Metrics",1);
+		QualityCounter = 1 + (4 - PlayerPrefs.GetInt("Quality",1)) % 3; // counter 1 high, 2 low, 3 medium
+		SoundCounter = PlayerPrefs.GetInt("Music",1);
 		int i=PlayerPrefs.GetInt("Instruction",1);
 		int j=PlayerPrefs.GetInt("ShowRateDialog",1);
 		int k =PlayerPrefs.GetInt("AlreadyRated");
@@ -164,13 +164,13 @@ public class BsicFlowScriptHandler : MonoBehaviour {
 			QualityOPtions.sprite = Resources.Load<Sprite>("medium");
 			QualitySettings.SetQualityLevel(2); 
 		}
-		if(QualityCounter==2)
+		if(QualityCounter==3)
 		{
 			PlayerPrefs.SetInt("Quality",3);
 			QualityOPtions.sprite = Resources.Load<Sprite>("low");
 			QualitySettings.SetQualityLevel(1);
 		}
-		if(QualityCounter==3)
+		if(QualityCounter==2)
 		{
 			PlayerPrefs.SetInt("Quality",1);
 			QualityOPtions.sprite = Resources.Load<Sprite>("high");
@@ -191,7 +191,7 @@ public class BsicFlowScriptHandler : MonoBehaviour {
 		{
 			PlayerPrefs.SetInt("Quality",3);
 			QualityOPtions.sprite = Resources.Load<Sprite>("low");
-			QualitySettings.SetQualityLevel(2);
+			QualitySettings.SetQualityLevel(1);
 		}
 		else if(QualityCounter==2)
 		{
@@ -203,7 +203,7 @@ public class BsicFlowScriptHandler : MonoBehaviour {
 		{
 			PlayerPrefs.SetInt("Quality",1);
 			QualityOPtions.sprite = Resources.Load<Sprite>("high");
-			QualitySettings.SetQualityLevel(2);
+			QualitySettings.SetQualityLevel(3);
 		}
 		if(QualityCounter==3)
 		{
@@ -348,7 +348,7 @@ public class BsicFlowScriptHandler : MonoBehaviour {
 		if(PlayerPrefs.GetInt("Quality",1)==1)
 		{
 			QualityOPtions.sprite = Resources.Load<Sprite>("high");
-			QualitySettings.SetQualityLevel(2);
+			QualitySettings.SetQualityLevel(3);
 		}
 		if(PlayerPrefs.GetInt("Quality",1)==2)
 		{
@@ -358,7 +358,7 @@ public class BsicFlowScriptHandler : MonoBehaviour {
 		if(PlayerPrefs.GetInt("Quality",1)==3)
 		{
 			QualityOPtions.sprite = Resources.Load<Sprite>("low");
-			QualitySettings.SetQualityLevel(2);
+			QualitySettings.SetQualityLevel(1);
 		}
 		if(PlayerPrefs.GetInt("Music",1)==1)
 		{

@@ -204,6 +204,8 @@ public class BusSelectionHandler : MonoBehaviour
 		int userCash = PlayerPrefs.GetInt("UserCash",500);
 		userCash=userCash-busPrices[counter-2];
 		PlayerPrefs.SetInt("UserCash",userCash);
+		userCashText.text =userCash+" ";
+		busStatus(counter);
 	}
 
 	public void SelectButtonClicked()
@@ -232,11 +234,16 @@ public class BusSelectionHandler : MonoBehaviour
 	{
 		if(Advertisement.IsReady())
 		{
-			Advertisement.Show();
-			int userCash =PlayerPrefs.GetInt("UserCash",500);
-			userCash=userCash+2000;
-			PlayerPrefs.SetInt("UserCash",userCash);
-			userCashText.text =userCash+" ";
+			Advertisement.Show(null, new ShowOptions { resultCallback = result =>
+			{
+				if(result == ShowResult.Finished)
+				{
+					int userCash =PlayerPrefs.GetInt("UserCash",500);
+					userCash=userCash+2000;
+					PlayerPrefs.SetInt("UserCash",userCash);
+					userCashText.text =userCash+" ";
+				}
+			}});
 		}
 	}
 	public void BackButtoClicked()
