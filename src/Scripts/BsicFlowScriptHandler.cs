@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System.Xml.Serialization;
-using System.Xml.Schema;
 using UnityEngine.Advertisements;
 public class BsicFlowScriptHandler : MonoBehaviour {
 	public GameObject ExitDialogue;
@@ -34,22 +32,22 @@ public class BsicFlowScriptHandler : MonoBehaviour {
 		MetricsCounter = PlayerPrefs.GetInt("Metrics",1);
 		QualityCounter = 1 + (4 - PlayerPrefs.GetInt("Quality",1)) % 3; // counter 1 high, 2 low, 3 medium
 		SoundCounter = PlayerPrefs.GetInt("Music",1);
-		int i=PlayerPrefs.GetInt("Instruction",1);
-		int j=PlayerPrefs.GetInt("ShowRateDialog",1);
-		int k =PlayerPrefs.GetInt("AlreadyRated");
-		if(k==0 && j%2==0)
+		int instructionCount=PlayerPrefs.GetInt("Instruction",1);
+		int rateDialogCount=PlayerPrefs.GetInt("ShowRateDialog",1);
+		int alreadyRated =PlayerPrefs.GetInt("AlreadyRated");
+		if(alreadyRated==0 && rateDialogCount%2==0)
 		{
 			rateDialogue();
 		}
-		if(i<=3)
+		if(instructionCount<=3)
 		{
 			Instructionbox.SetActive(true);
 			Invoke("HideInstruction",6f);
-			i++;
-			PlayerPrefs.SetInt("Instruction",i);
+			instructionCount++;
+			PlayerPrefs.SetInt("Instruction",instructionCount);
 		}
-		j= j+1;
-		PlayerPrefs.SetInt("ShowRateDialog",j);
+		rateDialogCount= rateDialogCount+1;
+		PlayerPrefs.SetInt("ShowRateDialog",rateDialogCount);
 
 		enableControls();
 		if(PlayerPrefs.GetInt("totalLevels",1)==7)
