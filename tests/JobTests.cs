@@ -201,7 +201,7 @@ public class JobTests
 		Play("load Level1", "enter checkPoint1");
 		Assert.Equal((false, true, -1), (Shown("checkPoint1"), Shown("checkPoint2"), Pref("UserCash")));
 		Play("load Challenge Mode");
-		int target = ChalllengeModeScript.number;
+		int target = ChalllengeModeScript.cashToCollect;
 		Play("enter checkPoint1");
 		Assert.Equal((target - 500 + "", 700, true), (Text("cashText"), Pref("UserCash"), Shown("coin")));
 		Play("wait 1");
@@ -213,7 +213,7 @@ public class JobTests
 	{
 		Play("load Challenge Mode");
 		Assert.Contains(Text("cashText"), new[] { "4000", "5000" });
-		for (int i = 1; ChalllengeModeScript.number > 0; i++) Play("enter checkPoint" + i);
+		for (int i = 1; ChalllengeModeScript.cashToCollect > 0; i++) Play("enter checkPoint" + i);
 		Assert.Equal((true, false, 0f), (Shown("gameCompleteDialogue"), Shown("gameOverDialogue"), Time.timeScale));
 	}
 
@@ -286,7 +286,7 @@ public class JobTests
 	public void RestartPlaysTheChallengeAgainAfterAGameOver()
 	{
 		Play("load Challenge Mode", "enter Obstacle", "click Restart");
-		for (int i = 1; ChalllengeModeScript.number > 0; i++) Play("enter checkPoint" + i);
+		for (int i = 1; ChalllengeModeScript.cashToCollect > 0; i++) Play("enter checkPoint" + i);
 		Assert.True(Shown("gameCompleteDialogue"));
 	}
 }

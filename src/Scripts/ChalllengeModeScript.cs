@@ -2,24 +2,24 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class ChalllengeModeScript : MonoBehaviour {
-	public static int number;
+	public static int cashToCollect;
 	public Text cashText;
 	public GameObject gameCompleteDialogue;
 	public GameObject gameFailDialogue;
 	public GameObject coin;
 	// Use this for initialization
 	void Start () {
-		number = Random.Range(4,6);
-		number = number*1000;
-		cashText.text =number+"";
+		cashToCollect = Random.Range(4,6);
+		cashToCollect = cashToCollect*1000;
+		cashText.text =cashToCollect+"";
 	}
 	public void AddCash()
 	{
-		number = number-500;
-		cashText.text = number +"";
-		int earn = PlayerPrefs.GetInt("UserCash",500);
-			earn = earn+200;
-		PlayerPrefs.SetInt("UserCash",earn);
+		cashToCollect = cashToCollect-500;
+		cashText.text = cashToCollect +"";
+		int userCash = PlayerPrefs.GetInt("UserCash",500);
+			userCash = userCash+200;
+		PlayerPrefs.SetInt("UserCash",userCash);
 		coin.SetActive(true);
 		Invoke("hideCoin",1f);
 	}
@@ -39,14 +39,14 @@ public class ChalllengeModeScript : MonoBehaviour {
 	public void ChallengeComplete(float time)
 	{
 		
-		 if (number == 0&&time>=0&&GameplayScript.isGameComplete==false)
+		 if (cashToCollect == 0&&time>=0&&GameplayScript.isGameComplete==false)
 		{
 			ShowGameComplete();
 			GameplayScript.isGameComplete=true;
 			print("Achieve");
 		}
 		
-		else if(number != 0&&time <=0&&GameplayScript.isGameOver==false)
+		else if(cashToCollect != 0&&time <=0&&GameplayScript.isGameOver==false)
 		{
 			ShowGameFail();
 			GameplayScript.isGameOver=true;
