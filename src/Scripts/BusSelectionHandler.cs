@@ -30,8 +30,7 @@ public class BusSelectionHandler : MonoBehaviour
 	void Start()
 	{
 		counter=1;
-		int music;
-		music = PlayerPrefs.GetInt("Music",0);
+		int music = PlayerPrefs.GetInt("Music",0);
 		if(music!=2)
 		{
 			GameObject.Find("BgMusic").GetComponent<AudioSource>().Play();
@@ -91,7 +90,7 @@ public class BusSelectionHandler : MonoBehaviour
 		{
 			counter++;
 		}
-		vehicle.sprite=(Resources.Load<Sprite>("Vehicle"+counter+"Status"));
+		vehicle.sprite=Resources.Load<Sprite>("Vehicle"+counter+"Status");
 		busStatus(counter);
 	}
 
@@ -130,12 +129,12 @@ public class BusSelectionHandler : MonoBehaviour
 		{
 			counter--;
 		}
-		vehicle.sprite=(Resources.Load<Sprite>("Vehicle"+counter+"Status"));
+		vehicle.sprite=Resources.Load<Sprite>("Vehicle"+counter+"Status");
 		busStatus(counter);
 	}
 	public void busStatus(int busNo)
 	{
-		status=(PlayerPrefs.GetInt("Bus"+busNo+"Status"));
+		status=PlayerPrefs.GetInt("Bus"+busNo+"Status");
 		if(busNo!=1)
 		{
 			if(status==0)
