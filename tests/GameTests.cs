@@ -7,12 +7,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job of ../shared/jobs.md played through the example's scenes as a player types it, then the branches they rest on.
-public class JobTests
+// What a player does, typed as the example's commands, then the branches it rests on.
+public class GameTests
 {
 	readonly StringWriter output = new StringWriter();
 
-	public JobTests()
+	public GameTests()
 	{
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1;
